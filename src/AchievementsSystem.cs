@@ -62,7 +62,7 @@ public class AchievementsSystem : SingletonMonoBehaviour<AchievementsSystem> {
 
     public float Progress {
         // Maps the unlocked count onto 0 to 100, e.g. 6 unlocked out of 24 gives 25.
-        get { return playerData.achievementsData.Count().Map(0, achievements.Count, 0, 100); }
+        get { return ((float)playerData.achievementsData.Count()).Map(0, achievements.Count, 0, 100); }
     }
 
     public void Init(Game game) {

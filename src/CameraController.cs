@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.SceneManagement;
 
 /// <summary>
 /// Camera with a static and a follow state; TargetPosition keeps its own x and z and takes only the

@@ -1,4 +1,3 @@
-using SoundSystem;
 using UnityEngine;
 
 public static class GoldenHelmetBonusSystem
@@ -36,7 +35,7 @@ public static class GoldenHelmetBonusSystem
         currentMusicTimeSamples = SingletonMonoBehaviour<AudioSystem>.Instance.GetAudioSourceByAudioLayer(AudioLayer.Music).timeSamples;
         SingletonMonoBehaviour<AudioSystem>.Instance.GetAudioSourceByAudioLayer(AudioLayer.Music).timeSamples = 0;
         
-        SingletonMonoBehaviour<AudioSystem>.Instance.Play("Golden", AudioLayer.Music, loop: true);
+        SingletonMonoBehaviour<AudioSystem>.Instance.Play("Golden", AudioLayer.Music, stopCurrentClip: true);
     }
 
     public static void Stop(Play play) 
@@ -56,7 +55,7 @@ public static class GoldenHelmetBonusSystem
         if (previousCount - countdown >=  BlinkSecs)
         {
             textureIsActive =  !textureIsActive;
-            ballController.vfxController.ShowTexture(skinID: 1 + (textureIsActive ? 1 : 0));
+            ballController.vfxController.ShowTexture(index: 1 + (textureIsActive ? 1 : 0));
             previousCount = countdown;
         }
     }

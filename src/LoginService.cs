@@ -1,6 +1,5 @@
 using PlayFab.ClientModels;
 using PlayFab;
-using PlayFab.DataModels;
 using System;
 using RSG;
 using GooglePlayGames;

@@ -1,4 +1,3 @@
-using SoundSystem;
 using UnityEngine;
 
 public static class ObstacleUnlockingSystem

@@ -17,6 +17,8 @@ public class SettingsPanelController : BaseMonoBehaviour {
     private Button rateUsButton = null;
     [SerializeField]
     private Button resetProgressButton = null;
+    [SerializeField]
+    private Button loginButton = null;
 
     /// <summary>
     /// Points at the player's own settings object, so toggles change player data directly.
@@ -44,6 +46,7 @@ public class SettingsPanelController : BaseMonoBehaviour {
             Show();
         });
         rateUsButton.onClick.AddListener(() => RateUsButtonEvent(rateUsButton, null));
+        loginButton.onClick.AddListener(() => LoginButtonEvent(loginButton, null));
         resetProgressButton.onClick.AddListener(() => {
             ResetProgressButtonEvent(resetProgressButton, null);
             // The reset button hides after one press until the panel is opened again through
@@ -67,6 +70,8 @@ public class SettingsPanelController : BaseMonoBehaviour {
         this.onClick = onClick;
         this.onHide = onHide;
         ShowRateUsButton(player);
+        // Logging in again is offered only to offline players.
+        loginButton.SetActive(player.IsOffline);
         SetResetProgressButtonActive(true);
         Show();
     }

@@ -1,5 +1,4 @@
 using Firebase.Analytics;
-using GameStore.Shared;
 using PlayFab.ClientModels;
 using RSG;
 using System;

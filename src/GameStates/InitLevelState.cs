@@ -3,8 +3,6 @@ using RSG;
 using System;
 using UnityEngine;
 using PlayFab;
-using Michsky.UI.ModernUIPack;
-using GameStore.Shared;
 
 namespace GameStates
 {

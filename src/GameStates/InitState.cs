@@ -1,4 +1,3 @@
-using GameStore.Shared;
 using PlayFab.ClientModels;
 using RSG;
 using System;
