@@ -17,6 +17,7 @@ namespace UnityEngine
         private static void Write(LogType type, string message, string stackTrace = "")
         {
             Console.WriteLine(type == LogType.Log ? message : $"{type}: {message}");
+            if (!string.IsNullOrEmpty(stackTrace) && Environment.GetEnvironmentVariable("UNITY_STACK_TRACES") == "1") Console.WriteLine(stackTrace);
             Application.Log(message, stackTrace, type);
         }
     }
