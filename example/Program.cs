@@ -27,7 +27,15 @@ public static class Program
         {
             if (string.IsNullOrWhiteSpace(line) || line.TrimStart().StartsWith("#")) continue;
             Console.WriteLine("> " + line.Trim());
-            Console.Write(Host.Command(game, line.Trim()));
+            try
+            {
+                Console.Write(Host.Command(game, line.Trim()));
+            }
+            catch (Exception e)
+            {
+                // As the event system does, an exception in a handler is logged and the game goes on.
+                Debug.LogException(e);
+            }
         }
         return 0;
     }
@@ -81,9 +89,14 @@ public static class Host
 
     private static InputPanelController InputPanel() => UnityEngine.Object.FindObjectOfType<InputPanelController>();
 
+    /// <summary>Clicks the button named so; "NAME N" clicks the N-th of several.</summary>
     private static string Click(string name)
     {
+        var parts = name.Split(' ');
+        int index = parts.Length == 2 && int.TryParse(parts[1], out int n) ? n : 0;
+        if (index > 0) name = parts[0];
         var buttons = Find<Button>(name).Where(b => b.interactable).ToList();
+        if (index > 0 && index <= buttons.Count) buttons = new List<Button> { buttons[index - 1] };
         if (buttons.Count != 1) return Candidates(name, buttons);
         buttons[0].onClick.Invoke();
         return "";
@@ -92,7 +105,7 @@ public static class Host
     private static string Candidates<T>(string name, List<T> found) where T : Component
     {
         var candidates = found.Any() ? found : Find<T>("");
-        return $"{(found.Any() ? "ambiguous" : "no active")} {typeof(T).Name.ToLower()} '{name}'; candidates: {string.Join(", ", candidates.Select(c => Path(c.transform)))}\n";
+        return $"{(found.Any() ? "ambiguous" : "no active")} {typeof(T).Name.ToLower()} '{name}'; candidates: {string.Join(", ", candidates.Select((c, i) => $"{i + 1}. {Path(c.transform)}"))}\n";
     }
 
     /// <summary>The active components whose object name or path ends in name.</summary>
@@ -112,7 +125,7 @@ public static class Host
             var texts = screen.GetComponentsInChildren<Text>().Select(t => (t.transform, t.text))
                 .Concat(screen.GetComponentsInChildren<TextMeshProUGUI>().Select(t => (t.transform, t.text)))
                 .Where(t => !string.IsNullOrEmpty(t.text) && t.transform.parent.parent.GetComponent<Button>() == null)
-                .Select(t => $"{t.transform.name}: \"{t.text}\"");
+                .Select(t => $"{Label(t.transform, screen)}: \"{t.text}\"");
             var buttons = screen.GetComponentsInChildren<Button>().Where(b => b.interactable)
                 .Select(b => b.name + (b.GetComponentInChildren<Text>() is Text label && label.text != b.name ? $" \"{label.text}\"" : ""));
             text.Append($"[{screen.name}] {string.Join(" | ", texts)}\n    buttons: {string.Join(", ", buttons)}\n");
@@ -134,6 +147,14 @@ public static class Host
             }
         }
         return text.ToString();
+    }
+
+    /// <summary>The path below the screen, without the panel that each text stands on.</summary>
+    private static string Label(Transform t, Transform screen)
+    {
+        var names = new List<string>();
+        for (; t != screen; t = t.parent) names.Insert(0, t.name);
+        return string.Join("/", names.Where((n, i) => i + 1 >= names.Count || names[i + 1] + "Panel" != n));
     }
 
     private static IEnumerable<Transform> Children(Transform parent) => Enumerable.Range(0, parent.childCount).Select(parent.GetChild);

@@ -32,7 +32,6 @@ public class CollectablesController : BaseMonoBehaviour
     public void Init(Play play)
     {
         this.play = play;
-        // The coin pool is made and can be returned by type, but Spawn has no case for coins.
         coinPool = new GameObjectPool("Coins", coinPrefab, 3, transform);
         helmetPool = new GameObjectPool("Helmets", helmetPrefab, 3, transform);
         keyPool = new GameObjectPool("Keys", keyPrefab, 3, transform);
@@ -50,6 +49,9 @@ public class CollectablesController : BaseMonoBehaviour
     {
         switch (row.collectableType)
         {
+            case CollectableType.Coin:
+                ShowCollectableController(coinPool.PopObject().GetComponent<CollectableController>(), row);
+                break;
             case CollectableType.Helmet:
                 // No helmet is placed while goldenHelmetMultiplier is active, even on rows meant
                 // to carry one.
@@ -72,6 +74,7 @@ public class CollectablesController : BaseMonoBehaviour
 
     public override void Hide()
     {
+        Hide(CollectableType.Coin);
         Hide(CollectableType.Helmet);
         Hide(CollectableType.Key);
         Hide(CollectableType.Bomb);
@@ -83,6 +86,12 @@ public class CollectablesController : BaseMonoBehaviour
         // A collectable is found by exact equality of its y with the row's spot, which holds
         // because Show places it at exactly GetYPosition; only the first match per type is hidden,
         // without the burst.
+        var coinGameObject = coinPool.ActiveObjects.FirstOrDefault(obj => obj.transform.position.y == GetYPosition(row));
+        if (coinGameObject != null)
+        {
+            coinGameObject.SetActive(false);
+        }
+
         var helmetGameObject = helmetPool.ActiveObjects.FirstOrDefault(obj => obj.transform.position.y == GetYPosition(row));
         if (helmetGameObject != null)
         {

@@ -7,10 +7,7 @@ public class Leaderboard
 {
     #region Fields
 
-    /// <summary>
-    /// Left null until it is assigned.
-    /// </summary>
-    public List<LeaderboardEntry> entries;
+    public List<LeaderboardEntry> entries = new List<LeaderboardEntry>();
 
     #endregion // Fields
 

@@ -25,7 +25,7 @@ public class LeaderboardUsernamePanelController : BaseMonoBehaviour {
         base.Init();
         closeButton.onClick.AddListener(Hide);
         usernameInputField.onValueChanged.AddListener(value => {
-            // Last typed value is kept for confirm; untouched input leaves it unset.
+            // Last typed value is kept for confirm; untouched input keeps the current name.
             currentDisplayName = value;
         });
         confirmButton.onClick.AddListener(() => {
@@ -38,6 +38,7 @@ public class LeaderboardUsernamePanelController : BaseMonoBehaviour {
         Show();
         // The current name is shown as placeholder text, not as an editable value.
         usernameInputField.placeholder.GetComponent<Text>().text = user.DisplayName;
+        currentDisplayName = user.DisplayName;
     }
 
     private void InvokeConfirmButtonClickEvent() {

@@ -104,6 +104,9 @@ public class Play
         cameraSpeed = Config.Instance.cameraSpeed;
 
         data.Reset();
+
+        // A new play scores its first landing from no previous cannon.
+        ScoreSystem.previousCannon = null;
     }
 
     /// <summary>

@@ -112,7 +112,9 @@ namespace GameStates
         return;
       }
 
-      UserService.UpdateUserTitleDisplayName(String.Empty)
+      // The guest name carries the suffix that the display cuts, as every name kept on the server.
+      game.player.user.SetDisplayName(SingletonScriptableObject<Config>.Instance.guestDisplayName);
+      UserService.UpdateUserTitleDisplayName(game.player.user.displayName)
         .Then(displayName => game.player.user.displayName = displayName)
         .Catch(Debug.LogException);
     }
@@ -218,8 +220,10 @@ namespace GameStates
       if (SingletonScriptableObject<Config>.Instance.launchMode == LaunchMode.Offline)
       {
         initScreenController.Show();    
-        // Offline launch mode skips login and goes straight into play, without the main menu.
-        gameController.ToPlayLevelState();
+        // Offline launch mode skips login and goes straight into play, without the main menu; the
+        // level is built first.
+        ApplyOfflineSystems();
+        gameController.ToInitLevelState();
       }
       else
       {

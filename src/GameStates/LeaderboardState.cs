@@ -34,8 +34,9 @@ namespace GameStates
 
     public void OnConfirmButtonClickEvent(object sender, ConfirmButtonClickEventArgs e)
     {
-      // An unchanged name is ignored, so no service call is made.
-      if (e.displayName == game.player.user.displayName)
+      // An unchanged name is ignored, so no service call is made; the stored name carries a suffix
+      // that the typed one does not.
+      if (e.displayName == game.player.user.DisplayName)
       {
         return;
       }
@@ -45,13 +46,14 @@ namespace GameStates
       // Assumes the player is in the cached entries; FirstOrDefault returns null otherwise and the
       // next line would throw.
       var playerEntry = game.leaderboard.entries.FirstOrDefault(entry => entry.playFabID == game.player.user.playFabId);
-      playerEntry.SetDisplayName(e.displayName);
+      playerEntry.SetDisplayName(game.player.user.displayName, false);
 
       // The screen is redrawn with the new name before the server confirms it; a server failure is
       // only logged, and the local name stays changed.
       leaderboardScreenController.Show(game.player, game.leaderboard);
 
-      UserService.UpdateUserTitleDisplayName(e.displayName)
+      // The server keeps the name with the suffix that the display cuts.
+      UserService.UpdateUserTitleDisplayName(game.player.user.displayName)
           .Catch(Debug.LogException);
     }
 

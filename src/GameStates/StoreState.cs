@@ -12,8 +12,6 @@ namespace GameStates
 
         public StoreState(object parent) : base(parent)
         {
-            // Called from the constructor, before any Enter.
-            SetPlayerData();
         }
 
         public override void Enter()
@@ -24,10 +22,14 @@ namespace GameStates
             storeScreenController.Show(currentSkinID, game.player, game.catalog);
         }
 
+        /// <summary>
+        /// The skin equipped while browsing is saved on leaving.
+        /// </summary>
         public override void Exit()
         {
             base.Exit();
             storeScreenController.Hide();
+            SetPlayerData();
         }
 
         public void OnHomeButtonClickEvent(object sender, EventArgs e)

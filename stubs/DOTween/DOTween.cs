@@ -135,14 +135,16 @@ namespace DG.Tweening
 
     public static class TweenExtensions
     {
-        public static T SetEase<T>(this T tween, Ease ease) where T : Tween { tween.ease = ease; return tween; }
-        public static T SetLoops<T>(this T tween, int loops) where T : Tween { tween.loops = loops; return tween; }
-        public static T OnComplete<T>(this T tween, TweenCallback action) where T : Tween { tween.onComplete = action; return tween; }
-        public static T Pause<T>(this T tween) where T : Tween { tween.isPlaying = false; return tween; }
-        public static T Play<T>(this T tween) where T : Tween { tween.isPlaying = true; return tween; }
+        // As in DOTween, a null tween is ignored.
+        public static T SetEase<T>(this T tween, Ease ease) where T : Tween { if (tween != null) tween.ease = ease; return tween; }
+        public static T SetLoops<T>(this T tween, int loops) where T : Tween { if (tween != null) tween.loops = loops; return tween; }
+        public static T OnComplete<T>(this T tween, TweenCallback action) where T : Tween { if (tween != null) tween.onComplete = action; return tween; }
+        public static T Pause<T>(this T tween) where T : Tween { if (tween != null) tween.isPlaying = false; return tween; }
+        public static T Play<T>(this T tween) where T : Tween { if (tween != null) tween.isPlaying = true; return tween; }
 
         public static void Rewind(this Tween tween)
         {
+            if (tween == null) return;
             tween.isPlaying = false;
             tween.position = 0;
             tween.completedLoops = 0;

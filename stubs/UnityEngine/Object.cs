@@ -45,9 +45,10 @@ namespace UnityEngine
                 return;
             }
             if (gameObject == null) { obj.destroyed = true; return; }
-            foreach (var child in gameObject.SelfAndDescendants().ToList())
+            var tree = gameObject.SelfAndDescendants().ToList();
+            tree.ForEach(g => g.components.ToList().ForEach(c => Engine.SendMessage(c, "OnDestroy")));
+            foreach (var child in tree)
             {
-                child.components.ToList().ForEach(c => Engine.SendMessage(c, "OnDestroy"));
                 child.components.ForEach(c => c.destroyed = true);
                 child.destroyed = true;
                 Engine.Scene.Remove(child);
