@@ -50,6 +50,9 @@ public class Cannon
         isActive = true;
 
         sign = cannon.sign;
+
+        // Keeps the start angle that SetAngle picked for the source cannon.
+        currentAngle = cannon.currentAngle;
     }
 
     #endregion // Builts
