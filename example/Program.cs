@@ -131,7 +131,7 @@ public static class Host
             text.Append($"[{screen.name}] {string.Join(" | ", texts)}\n    buttons: {string.Join(", ", buttons)}\n");
         }
         var level = game.levelController;
-        if (level.ballController != null && level.IsActive || level.ballController != null && level.ballController.IsActive)
+        if (game.viewController.levelScreenController.IsActive)
         {
             var play = game.game.level.play;
             var camera = CameraController.Instance;

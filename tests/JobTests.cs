@@ -93,6 +93,8 @@ public class JobTests : GameTest
         Assert.True(controller.viewController.achievementsPanelController.IsActive);
         Assert.Contains("goal0: \"Score 10 points\"", Screen());
         Assert.Equal(3 + Config.Instance.yDistanceBetweenCannons / 2, Host.Find<MaxHeightPanelController>("").Single().transform.position.y);
+        Do("tap", "wait 0.6");
+        Assert.Equal(3, play.score.value);
     }
 
     [Fact]
@@ -119,7 +121,8 @@ public class JobTests : GameTest
     {
         ToMainMenu();
         PlayFirstCannon();
-        Place(CollectableType.Coin, new Vector3(0, 4, 0));
+        var coinRow = new Row { yPosition = 6, collectableType = CollectableType.Coin, cannons = { new Cannon { xPosition = 0 } } };
+        controller.levelController.rowsController.collectablesController.Spawn(coinRow);
         Place(CollectableType.Key, new Vector3(0, 4.8f, 0));
         Place(CollectableType.Helmet, new Vector3(0, 5.6f, 0));
         Do("tap", "wait 0.3");
@@ -204,6 +207,7 @@ public class JobTests : GameTest
     public void GameOverSettlesScoreCoinsAndPlayerData()
     {
         ToMainMenu();
+        game.player.coins.value = account.VirtualCurrency["CO"] = 50;
         PlayFirstCannon();
         ClearAbove(3);
         Place(CollectableType.Coin, new Vector3(0, 4, 0));
@@ -212,10 +216,14 @@ public class JobTests : GameTest
         Do("wait 3");
         Assert.Contains("scoreText: \"3\"", Screen());
         Assert.Equal(3, account.Statistics["Score"]);
-        Assert.Equal(101, game.player.coins.value);
-        Assert.Equal(101, account.VirtualCurrency["CO"]);
+        Assert.Equal(151, game.player.coins.value);
+        Assert.Equal(151, account.VirtualCurrency["CO"]);
         Assert.Equal(3, savedData.highScore.value);
         Assert.Equal(3, savedData.maxHeight.value);
+        var best = Host.Find<TextAnimationBehaviour>("bestScoreText").Single().gameObject;
+        var shown = Enumerable.Range(0, 90).Select(_ => { Engine.Frame(); return best.activeSelf; }).ToList();
+        Assert.Contains(false, shown);
+        Assert.Contains(true, shown);
         Do("click mainMenuButton");
         Assert.DoesNotContain(log, line => line.Contains("interstitial"));
     }

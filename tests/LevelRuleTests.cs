@@ -72,6 +72,18 @@ public class LevelRuleTests : GameTest
     }
 
     [Fact]
+    public void ABallBouncesOffAWallAndRaisesTheWallMultiplier()
+    {
+        ToMainMenu();
+        PlayFirstCannon();
+        ClearAbove(3);
+        controller.levelController.ActiveCannonController.body.rotation = Quaternion.Euler(0, 0, -60);
+        Do("tap", "wait 0.5");
+        Assert.Equal(2, play.scoreWallHitMultiplier);
+        Assert.True(ball.RB.velocity.x < 0);
+    }
+
+    [Fact]
     public void TheSpeedBonusGrowsUpToItsMaximumAndLapsesAfterItsCountdown()
     {
         var play = new Play();
@@ -166,7 +178,6 @@ public class LevelRuleTests : GameTest
         ToMainMenu();
         Do("click playButton", "wait 0.1");
         var cannons = new Dictionary<CannonType, CannonController>();
-        float x = -2.5f;
         foreach (var type in new[] { CannonType.Static, CannonType.Rotation360, CannonType.XTranslation, CannonType.YTranslation, CannonType.Blink, CannonType.Fixed })
         {
             var cannon = new Cannon { index = 600 + (int)type, cannonType = type, xPosition = 0, yPosition = 6, sign = 1 };
@@ -198,6 +209,7 @@ public class LevelRuleTests : GameTest
         controller.levelController.ActiveCannonController.ballController = null;
         var cannon = new Cannon { index = 700, cannonType = CannonType.Rotation, xPosition = 0, yPosition = 6, sign = 1, angles = new float[] { 1, 1 } };
         var rotation = controller.levelController.rowsController.cannonsController.InactiveCannonControllers.First();
+        rotation.cannon.currentAngle = 30;
         rotation.MoveToIdleState(cannon, play);
         Do("wait 1.2");
         Assert.Equal(-0.4f, rotation.cannon.currentAngle, 1);
