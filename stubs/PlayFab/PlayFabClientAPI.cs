@@ -94,8 +94,6 @@ namespace PlayFab
                 var info = request.InfoRequestParameters ?? new GetPlayerCombinedInfoRequestParams();
                 return new LoginResult
                 {
-                    PlayFabId = account.PlayFabId,
-                    NewlyCreated = created,
                     InfoResultPayload = new GetPlayerCombinedInfoResultPayload
                     {
                         AccountInfo = info.GetUserAccountInfo ? PlayFabStandIn.Info(account) : null,

@@ -26,11 +26,7 @@ namespace GoogleMobileAds.Api
         public string Message;
     }
 
-    public class Reward : EventArgs
-    {
-        public string Type = "coins";
-        public double Amount = 1;
-    }
+    public class Reward : EventArgs { }
 
     public static class MobileAds
     {
@@ -39,19 +35,15 @@ namespace GoogleMobileAds.Api
 
     public class BannerView
     {
-        public bool IsShown { get; private set; }
-
         public BannerView(string adUnitId, AdSize size, AdPosition position) { }
 
         public void LoadAd(AdRequest request)
         {
-            IsShown = true;
             UnityEngine.Debug.Log("[ads] banner shown");
         }
 
         public void Destroy()
         {
-            IsShown = false;
             UnityEngine.Debug.Log("[ads] banner hidden");
         }
     }

@@ -98,7 +98,6 @@ namespace UnityEngine
     public class Collision
     {
         public GameObject gameObject;
-        public Collider collider;
         public ContactPoint[] contacts;
     }
 
@@ -146,8 +145,8 @@ namespace UnityEngine
             float along = Vector3.Dot(rb.velocity, normal);
             if (along < 0) rb.velocity -= normal * (2 * along);
             var contact = new[] { new ContactPoint { point = point, normal = normal } };
-            Engine.SendMessageToObject(a.gameObject, "OnCollisionEnter", new Collision { gameObject = b.gameObject, collider = b, contacts = contact });
-            Engine.SendMessageToObject(b.gameObject, "OnCollisionEnter", new Collision { gameObject = a.gameObject, collider = a, contacts = contact });
+            Engine.SendMessageToObject(a.gameObject, "OnCollisionEnter", new Collision { gameObject = b.gameObject, contacts = contact });
+            Engine.SendMessageToObject(b.gameObject, "OnCollisionEnter", new Collision { gameObject = a.gameObject, contacts = contact });
         }
     }
 }

@@ -49,8 +49,6 @@ namespace UnityEngine
         public Color color = Color.white;
 
         public void SetTexture(string propertyName, Texture texture) => textures[propertyName] = texture;
-        public Texture GetTexture(string propertyName) => textures.TryGetValue(propertyName, out var t) ? t : null;
-        public Texture mainTexture => GetTexture("_MainTex");
     }
 
     public class Renderer : Component
