@@ -65,9 +65,9 @@ public static class Host
             case "click":
                 result = Click(line.Substring(5).Trim());
                 break;
-            case "type" when words.Length == 3:
+            case "type" when words.Length >= 2:
                 var fields = Find<InputField>(argument);
-                if (fields.Count == 1) fields[0].text = words[2]; else result = Candidates(argument, fields);
+                if (fields.Count == 1) fields[0].text = words.Length == 3 ? words[2] : ""; else result = Candidates(argument, fields);
                 break;
             case "back":
                 Engine.PressKey(KeyCode.Escape);
@@ -81,7 +81,7 @@ public static class Host
                 PlayFabStandIn.NetworkAvailable = argument == "on";
                 return $"network {argument}\n";
             default:
-                return "commands: tap | swipe left|right | click NAME | type NAME TEXT | back | wait SECONDS | screen | network off|on\n";
+                return "commands: tap | swipe left|right | click NAME | type NAME [TEXT] | back | wait SECONDS | screen | network off|on\n";
         }
         Engine.Frame();
         return result;

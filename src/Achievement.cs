@@ -22,15 +22,11 @@ public class ChestAchievement : Achievement
 {
     #region Builts
 
-    /// <summary>
-    /// Reuses the Key type even though it tests chestCount, so anything grouped by type puts it
-    /// with key achievements.
-    /// </summary>
     public ChestAchievement(AchievementData achievementData, Game game)
     {
         id = achievementData.id;
 
-        type = AchievementType.Key;
+        type = AchievementType.Chest;
 
         // value is parsed on every evaluation, and a non-numeric value throws at check time, not
         // at construction.

@@ -103,15 +103,15 @@ public class Cannon
     }
 
     /// <summary>
-    /// The first element is negated. For example, {0, 90} gives a start angle from 0 to 90, and
-    /// {45, 45} gives one from -45 to 45.
+    /// The second element is negated, as the states swing between -angles[1] and angles[0]. For
+    /// example, {0, 90} gives a start angle from -90 to 0, and {45, 45} gives one from -45 to 45.
     /// </summary>
     public void SetAngle(float[] angles)
     {
         this.angles = angles;
 
         // The float Range includes both bounds.
-        currentAngle = UnityEngine.Random.Range(-angles[0], angles[1]);
+        currentAngle = UnityEngine.Random.Range(-angles[1], angles[0]);
     }
 
     #endregion // Non Static

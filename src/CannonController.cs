@@ -41,8 +41,12 @@ public class CannonController : MonoBehaviourStateMachine
         // Layer 8 is taken as the ball; a cannon already holding a ball ignores further entries.
         if (collider.gameObject.layer == 8 && ballController == null)
         {
-            // Raised before the state reacts, even if the state then ignores the hit.
-            TriggerEnterEvent(this, null);
+            // Raised before the state reacts, and only for a hit that it takes: every state ignores
+            // a hit outside the visible area.
+            if (CameraController.Instance.IsVisible(transform.position))
+            {
+                TriggerEnterEvent(this, null);
+            }
 
             (CurrentState as CannonStates.BaseState).OnBallTriggerEnter(collider.GetComponent<BallController>());
         }

@@ -60,6 +60,7 @@ public class GameOverScreenController : BaseMonoBehaviour {
         ShowScoreText(play, playerDataHighScore);
         progressBarController.Show(AchievementsSystem.Instance.Progress);
         leaderboardButton.SetActive(true);
+        storeButton.SetActive(true);
     }
 
     public override void Hide() {

@@ -59,7 +59,8 @@ public class User
 
     public void SetDisplayName(string displayName, bool addSuffix = true)
     {
-        this.displayName = displayName;
+        // An emptied name becomes the guest name, which then gets its suffix like any other.
+        this.displayName = string.IsNullOrEmpty(displayName) ? Config.Instance.guestDisplayName : displayName;
 
         if (addSuffix)
         {

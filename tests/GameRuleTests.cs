@@ -66,6 +66,8 @@ public class GameRuleTests : GameTest
         game.level.play.data.chestCount = 1;
         Assert.True(achievements.achievements.Single(a => a.id == "chest_1").condition());
         Assert.False(achievements.achievements.Single(a => a.id == "key_1").condition());
+        achievements.achievements.Where(a => a.id != "key_1" && a.id != "chest_1").ToList().ForEach(a => game.player.data.SetAchievementData(a.id));
+        Assert.Equal(2, achievements.ActiveAchievements.Count);
     }
 
     [Fact]
@@ -143,8 +145,11 @@ public class GameRuleTests : GameTest
         Assert.DoesNotContain("storeButton", screen);
         Assert.Equal(3, game.player.highScore.value);
         Assert.Equal(100, game.player.coins.value);
-        Do("click mainMenuButton", "click settingsButton", "network on", "click loginButton", "wait 3");
+        Do("click mainMenuButton", "click settingsButton", "network on", "click loginButton", "wait 3", "click yesButton", "click playButton", "wait 0.6", "tap", "wait 0.2");
         Assert.False(game.player.IsOffline);
+        ClearAbove(0);
+        for (int i = 0; i < 20 && !(controller.CurrentState is GameOverState); i++) Do("wait 1", "click closeButton");
+        Assert.Contains("storeButton", Screen());
     }
 
     [Fact]

@@ -181,6 +181,11 @@ public class JobTests : GameTest
         AssertState<MainMenuState>();
         Assert.False(controller.viewController.pausePanelController.IsActive);
         Assert.False(controller.levelController.IsActive);
+        Do("click playButton", "wait 0.6", "tap", "click pauseButton");
+        ClearAbove(-1);
+        Do("wait 4");
+        AssertState<ContinueState>();
+        Assert.False(controller.viewController.pausePanelController.IsActive);
     }
 
     [Fact]
@@ -238,13 +243,15 @@ public class JobTests : GameTest
         AssertState<LeaderboardState>();
         Assert.Contains("displayNameText: \"guest\"", Screen());
         int row = game.leaderboard.entries.FindIndex(e => e.playFabID == account.PlayFabId) + 1;
-        Do($"click editButton {row}", "type usernameInputField zed", "click confirmButton");
-        Assert.Matches("^ZED[0-8]{4}$", account.DisplayName);
         string name = account.DisplayName;
         Do($"click editButton {row}", "click confirmButton");
         Assert.Equal(name, account.DisplayName);
+        Do($"click editButton {row}", "type usernameInputField zed", "click confirmButton");
+        Assert.Matches("^ZED[0-8]{4}$", account.DisplayName);
         Do("click homeButton", "click leaderboardButton", "wait 0.2");
         Assert.Contains("displayNameText: \"ZED\"", Screen());
+        Do($"click editButton {row}", "type usernameInputField", "click confirmButton");
+        Assert.Matches("^guest[0-8]{4}$", account.DisplayName);
     }
 
     [Fact]
@@ -284,8 +291,10 @@ public class JobTests : GameTest
         Assert.False(savedData.settings.musicIsActive);
 
         game.player.data.highScore.value = 40;
+        controller.viewController.mainMenuScreenController.Show(game);
         Do("click settingsButton", "click resetProgressButton");
         Assert.Equal(0, savedData.highScore.value);
+        Assert.Contains("bestScoreText: \"0\"", Screen());
         Do("click rateUsButton");
         Assert.Contains(log, line => line.StartsWith("[application] open market://"));
         Assert.True(savedData.hasRatedUs);

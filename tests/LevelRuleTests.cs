@@ -24,6 +24,7 @@ public class LevelRuleTests : GameTest
             Assert.Equal(previous.yPosition + (int)config.yDistanceBetweenCannons, row.yPosition);
             Assert.Equal(previous.cannons.Last().index + 1, row.cannons.First().index);
             Assert.All(row.cannons, c => Assert.Contains(c.xPosition, config.cannonXPositions));
+            Assert.All(row.cannons.Where(c => c.angles?.Length == 2), c => Assert.InRange(c.currentAngle, -c.angles[1], c.angles[0]));
             Assert.Equal(row.cannons.Count, row.cannons.Select(c => c.xPosition).Distinct().Count());
             var wave = DataSystem.Instance.GetWaveSpawningDataByHeight(row.yPosition);
             if (row.yPosition == wave.initialHeight + config.yDistanceBetweenCannons) Assert.Equal(CollectableType.None, row.collectableType);
@@ -196,8 +197,7 @@ public class LevelRuleTests : GameTest
         Assert.Equal(new Vector3(0, 6, 0), cannons[CannonType.Static].transform.position);
         Assert.InRange(cannons[CannonType.Rotation360].body.eulerAngles.z, 2.3f, 2.7f);
         Assert.InRange(cannons[CannonType.XTranslation].transform.position.x, 0.6f, 0.65f);
-        Assert.NotEqual(6f, cannons[CannonType.YTranslation].transform.position.y);
-        Assert.InRange(cannons[CannonType.YTranslation].transform.position.y, 3.5f, 8.5f);
+        Assert.InRange(Mathf.Abs(cannons[CannonType.YTranslation].transform.position.y - 6), 0.6f, 0.65f);
     }
 
     [Fact]
@@ -206,6 +206,10 @@ public class LevelRuleTests : GameTest
         ToMainMenu();
         PlayFirstCannon();
         ClearAbove(3);
+        var hidden = controller.levelController.rowsController.cannonsController.InactiveCannonControllers.First();
+        hidden.MoveToIdleState(new Cannon { index = 702, cannonType = CannonType.Static, xPosition = 0, yPosition = 60 }, play);
+        Engine.SendMessage(hidden, "OnTriggerEnter", ball.GetComponent<Collider>());
+        Assert.Equal(3, play.score.value);
         controller.levelController.ActiveCannonController.ballController = null;
         var cannon = new Cannon { index = 700, cannonType = CannonType.Rotation, xPosition = 0, yPosition = 6, sign = 1, angles = new float[] { 1, 1 } };
         var rotation = controller.levelController.rowsController.cannonsController.InactiveCannonControllers.First();

@@ -47,9 +47,7 @@ namespace CannonStates
             }
             // Relies on enum order: the member with value 0 moves up, any other moves down.
             var directionValue = (int)currentDirection == 0 ? 1 : -1;
-            // Unlike the other states this step is not scaled by Time.deltaTime, so speed per
-            // second depends on frame rate.
-            transform.Translate(new Vector3(0f, directionValue * SingletonScriptableObject<Config>.Instance.cannonTranslationSpeed, 0f));
+            transform.Translate(new Vector3(0f, directionValue * SingletonScriptableObject<Config>.Instance.cannonTranslationSpeed * Time.deltaTime, 0f));
         }
 
         private void Rotate()

@@ -162,6 +162,9 @@ namespace GameStates
     public override void Exit()
     {
       base.Exit();
+
+      // Leaving the play, a lost ball included, closes the pause panel.
+      pausePanelController.Hide();
     }
 
     #endregion

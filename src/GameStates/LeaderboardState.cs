@@ -35,8 +35,8 @@ namespace GameStates
     public void OnConfirmButtonClickEvent(object sender, ConfirmButtonClickEventArgs e)
     {
       // An unchanged name is ignored, so no service call is made; the stored name carries a suffix
-      // that the typed one does not.
-      if (e.displayName == game.player.user.DisplayName)
+      // that the typed one does not, and the panel sends it upper-cased.
+      if (e.displayName == game.player.user.DisplayName.ToUpper())
       {
         return;
       }

@@ -117,6 +117,8 @@ namespace GameStates
             game.player.data.achievementsData.Clear();
             SingletonMonoBehaviour<AchievementsSystem>.Instance.Init(game);
             PlayerDataService.SetPlayerData(game.player.data).Catch(Debug.LogException);
+            // The menu is shown again so the best score reflects the reset.
+            mainMenuScreenController.Show(game);
         }
 
         public void OnStoreButtonEvent(object sender, EventArgs e)
