@@ -144,11 +144,18 @@ public class JobTests : GameTest
         Assert.Equal(Vector3.zero, ball.RB.velocity);
         Assert.Contains(Host.Find<VerticalFallPanelController>(""), p => p.GetComponentInChildren<Text>() != null);
 
-        ball.transform.position = new Vector3(0, 32, 0);
+        ball.transform.position = new Vector3(0, 30, 0);
         CameraController.Instance.transform.position = new Vector3(0, 32, -10);
         Do("wait 0.1");
+        ball.transform.position = new Vector3(0, 32, 0);
+        Do("wait 0.1");
         Assert.True(controller.viewController.comicStripController.DivisorIsBroken);
-        Assert.Contains(controller.viewController.notificationPanelController.notifications, n => n.content == "WAVE 1 COMPLETE");
+        Assert.Single(controller.viewController.notificationPanelController.notifications, n => n.content == "WAVE 1 COMPLETE");
+        play.height.value = 60;
+        Do("wait 0.1");
+        play.height.value = 33;
+        Do("wait 0.1");
+        Assert.Single(controller.viewController.notificationPanelController.notifications, n => n.content == "WAVE 1 COMPLETE");
     }
 
     [Fact]

@@ -132,8 +132,12 @@ namespace GameStates
       if (!comicStripController.DivisorIsBroken)
       {
         // Breaks once the ball is half a cannon step past the wave start; for example start 40 and
-        // distance 5 break at y 42.5. DivisorIsBroken keeps it to once.
-        if (ballController.Position.y >= data.initialHeight + (SingletonScriptableObject<Config>.Instance.yDistanceBetweenCannons / 2f))
+        // distance 5 break at y 42.5. The divisor is re-armed whenever the shown wave changes, and
+        // it goes back to an earlier wave when a row leaves the top of the view (a moving cannon
+        // while the camera waits, or the lower camera of a continue), so a wave breaks only while
+        // the play has reached no cannon above its start.
+        if (ballController.Position.y >= data.initialHeight + (SingletonScriptableObject<Config>.Instance.yDistanceBetweenCannons / 2f)
+            && game.level.play.height.value <= data.initialHeight)
         {
           var waveData = DataSystem.Instance.GetPreviousWaveSpawningDataByHeight(data.initialHeight);
           notificationPanelController.Show(new Notification(waveData.displayName + " COMPLETE", SingletonScriptableObject<Config>.Instance.achievementNotificationTime, NotificationIconID.ThumbsUp));
