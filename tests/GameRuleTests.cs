@@ -103,7 +103,7 @@ public class GameRuleTests : GameTest
         {
             Do("click playButton", "wait 0.6", "tap", "wait 0.2");
             ClearAbove(0);
-            for (int i = 0; i < 20 && !(controller.CurrentState is GameOverState); i++) Do("wait 1");
+            LoseToGameOver();
             Do("click mainMenuButton");
             Assert.Equal(playCount == 3, log.Any(line => line.Contains("interstitial")));
         }
@@ -113,7 +113,7 @@ public class GameRuleTests : GameTest
         game.session.playCount = 5;
         Do("tap", "wait 0.2");
         ClearAbove(0);
-        for (int i = 0; i < 20 && !(controller.CurrentState is GameOverState); i++) Do("wait 1");
+        LoseToGameOver();
         Do("click mainMenuButton");
         Assert.Single(log, line => line.Contains("interstitial"));
     }
@@ -127,7 +127,7 @@ public class GameRuleTests : GameTest
         account.VirtualCurrency["CO"] = 2000;
         Do("click playButton", "wait 0.6", "tap", "wait 0.2");
         ClearAbove(0);
-        for (int i = 0; i < 20 && !(controller.CurrentState is GameOverState); i++) Do("wait 1");
+        LoseToGameOver();
         Assert.True(controller.viewController.rateUsPanelController.IsActive);
         Assert.Contains(Host.Find<Transform>("skinNotificationPanel"), t => t.gameObject.activeSelf);
         Do("click rateUsPanelController/yesButton");
@@ -139,7 +139,7 @@ public class GameRuleTests : GameTest
     {
         Do("network off", "wait 3", "click playButton", "wait 0.6", "tap", "wait 0.2");
         ClearAbove(0);
-        for (int i = 0; i < 20 && !(controller.CurrentState is GameOverState); i++) Do("wait 1");
+        LoseToGameOver();
         var screen = Screen();
         Assert.DoesNotContain("leaderboardButton", screen);
         Assert.DoesNotContain("storeButton", screen);
@@ -148,7 +148,7 @@ public class GameRuleTests : GameTest
         Do("click mainMenuButton", "click settingsButton", "network on", "click loginButton", "wait 3", "click yesButton", "click playButton", "wait 0.6", "tap", "wait 0.2");
         Assert.False(game.player.IsOffline);
         ClearAbove(0);
-        for (int i = 0; i < 20 && !(controller.CurrentState is GameOverState); i++) Do("wait 1", "click closeButton");
+        LoseToGameOver();
         Assert.Contains("storeButton", Screen());
     }
 

@@ -69,6 +69,13 @@ public abstract class GameTest : IDisposable
         Assert.Equal(1, controller.levelController.ActiveCannonController.cannon.index);
     }
 
+    /// <summary>Lets the lost ball's continue countdown run out to the game over.</summary>
+    protected void LoseToGameOver()
+    {
+        for (int i = 0; i < 30 && !(controller.CurrentState is GameStates.GameOverState); i++) Do("wait 1");
+        AssertState<GameStates.GameOverState>();
+    }
+
     /// <summary>Takes the collectables, and the cannons above a height, out of the tower.</summary>
     protected void ClearAbove(float height)
     {

@@ -9,12 +9,6 @@ using Xunit;
 /// <summary>One test a job, played through the example's commands.</summary>
 public class JobTests : GameTest
 {
-    private void LoseToGameOver()
-    {
-        for (int i = 0; i < 30 && !(controller.CurrentState is GameOverState); i++) Do("wait 1");
-        AssertState<GameOverState>();
-    }
-
     [Fact]
     public void StartLogsInBuysTheFreeSkinAndCountsTheSession()
     {

@@ -58,9 +58,6 @@ namespace GameStates
       levelScreenController.Hide();
       achievementsPanelController.Hide();
       gameController.ToMainMenuState();
-
-      // The pause panel is hidden after the state change.
-      pausePanelController.Hide();
     }
 
     #endregion
