@@ -6,7 +6,8 @@ using UnityEngine;
 public class AdSystem : SingletonMonoBehaviour<AdSystem> {
 
     /// <summary>
-    /// Both ad kinds share this cap; a load attempt whose count reaches 5 is not sent.
+    /// Both ad kinds share this cap; a load attempt whose count reaches 5 is not sent, and the
+    /// count starts again.
     /// </summary>
     private const int MaxAdReloadAttempts = 5;
     private const float ReloadWaitingTime = 0.5f;
@@ -95,14 +96,15 @@ public class AdSystem : SingletonMonoBehaviour<AdSystem> {
 
     private void LoadInterstitialAd() {
 
-        // The counter goes back to 0 only on a successful load, so failures in a row reach the cap
-        // after a few tries.
+        // Failures in a row reach the cap after a few tries; the cap ends those retries and starts
+        // the count again for the next request.
         interstitialAdReloadAttempCount++;
 
         // At the cap the close callback still runs, so a caller waiting on the interstitial is not
         // left waiting.
         if (interstitialAdReloadAttempCount >= MaxAdReloadAttempts) {
 
+            interstitialAdReloadAttempCount = 0;
             this.StartCoroutine(OnInterstitialVideoClosedRoutine());
             return;
         }
@@ -149,8 +151,10 @@ public class AdSystem : SingletonMonoBehaviour<AdSystem> {
 
         rewardBasedVideoReloadAttempCount++;
 
-        // At the cap no request is sent and no callback runs, unlike the interstitial path.
+        // At the cap no request is sent and no callback runs, unlike the interstitial path; the
+        // count starts again for the next request.
         if (rewardBasedVideoReloadAttempCount >= MaxAdReloadAttempts) {
+            rewardBasedVideoReloadAttempCount = 0;
             return;
         }
 

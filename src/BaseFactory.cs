@@ -7,7 +7,7 @@ public class BaseFactory
 
     /// <summary>
     /// Runs action until condition holds, at most TOTAL_COUNT (10) times, and logs an exception if
-    /// that cap is hit.
+    /// it still does not hold after that.
     /// </summary>
     protected static void DoWhile(Action action, Func<bool> condition)
     {
@@ -17,7 +17,7 @@ public class BaseFactory
             action();
             count++;
         }
-        if (count >= TOTAL_COUNT)
+        if (count >= TOTAL_COUNT && !condition())
         {
             Debug.LogException(new Exception("TryTo Fail!"));
         }

@@ -148,9 +148,8 @@ public class CannonVFXController : BaseMonoBehaviour
 
     private void ShowPS(ParticleSystem ps, Vector3 position)
     {
-        // Particles are always placed at the body, so the position argument has no effect on where
-        // they appear.
-        ps.transform.position = body.transform.position;
+        // Particles are placed at the given position, turned as the body is.
+        ps.transform.position = position;
         ps.transform.rotation = body.transform.rotation;
         ps.gameObject.SetActive(true);
         ps.Play();

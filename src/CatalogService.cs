@@ -41,11 +41,18 @@ public static class CatalogService
 
         PlayFabClientAPI.GetCatalogItems(new GetCatalogItemsRequest {CatalogVersion = Config.Instance.catalogVersion}, result => 
         {
-            var catalogItem = result.Catalog.FirstOrDefault(item => item.ItemId == id);
-            if(catalogItem != null)
-                promise.Resolve(CatalogItemFromPlayFabCatalogItem(catalogItem)); 
-            else
-                promise.Reject(new Exception(CATALOG_ITEM_ERROR_MESSAGE));
+            try
+            {
+                var catalogItem = result.Catalog.FirstOrDefault(item => item.ItemId == id);
+                if(catalogItem != null)
+                    promise.Resolve(CatalogItemFromPlayFabCatalogItem(catalogItem)); 
+                else
+                    promise.Reject(new Exception(CATALOG_ITEM_ERROR_MESSAGE));
+            }
+            catch(Exception e)
+            {
+                promise.Reject(e);
+            }
         }, error => 
         {
             promise.Reject(new Exception(error.ErrorMessage));

@@ -55,11 +55,11 @@ public class ComicStripController : BaseMonoBehaviour {
 
         Vector2 screenPos = CameraController.Instance.cam.WorldToScreenPoint(new Vector3(0, yPosition, 0));
         // Converts screen pixels to canvas units, then shifts so zero is the screen centre.
-        // Example: reference height 1920, screen 960, screenPos.y 480 gives 1920/960*480 - 480 =
-        // 480.
+        // Example: reference height 1920, screen 960, screenPos.y 480 gives 1920/960*480 - 960 =
+        // 0.
         divisorPanel.anchoredPosition = new Vector2(
             divisorPanel.anchoredPosition.x,
-            canvasScaler.referenceResolution.y / Screen.height * screenPos.y - Screen.height / 2
+            canvasScaler.referenceResolution.y / Screen.height * screenPos.y - canvasScaler.referenceResolution.y / 2
         );
         // The " OF 10" suffix appears only for waves with a positive initial height.
         waveText.text = currentWaveSpawningData.displayName + (data.initialHeight > 0 ? " OF 10" : string.Empty);

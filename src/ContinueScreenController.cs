@@ -27,6 +27,7 @@ public class ContinueScreenController : BaseMonoBehaviour {
     private Text grawlixText = null;
     
     private Action onShow;
+    private Coroutine timerRoutine;
 
     public override void Init() {
         base.Init();
@@ -37,14 +38,14 @@ public class ContinueScreenController : BaseMonoBehaviour {
     public void Show(Action onShow) {
         base.Show();
         this.onShow = onShow;
-        StartCoroutine(TimerRoutine());
+        timerRoutine = StartCoroutine(TimerRoutine());
         // The grawlix list must hold at least one entry; Range excludes the upper bound.
         grawlixText.text = grawlixes[UnityEngine.Random.Range(0, grawlixes.Count)];
     }
 
     public override void Hide() {
         base.Hide();
-        StopCoroutine(TimerRoutine());
+        StopCoroutine(timerRoutine);
     }
 
     private IEnumerator TimerRoutine() {

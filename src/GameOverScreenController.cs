@@ -89,6 +89,8 @@ public class GameOverScreenController : BaseMonoBehaviour {
     }
 
     private void ShowScoreText(Play play, Statistic playerDataHighScore) {
+        // A blink stopped by an earlier hide may have left the text off.
+        bestScoreText.gameObject.SetActive(true);
         if(play.score.value >= playerDataHighScore.value) {
             bestScoreText.Show((float)play.score.value, () => {
                 // Blinking starts only after the count-up finishes and stops once this screen is

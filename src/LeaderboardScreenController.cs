@@ -41,6 +41,7 @@ public class LeaderboardScreenController : BaseMonoBehaviour {
     public void Show(Player player, Leaderboard leaderboard) {
         // Stops any blink left from a previous showing before panels are refilled.
         StopAllCoroutines();
+        HideLeaderboardEntryPanels();
         highScoreText.text = player.data.highScore.value.ToString();
         ShowLeaderboardEntryPanels(player.user, leaderboard);
         heightText.text = BaseText + player.data.maxHeight.value.ToString() + MagnitudeText;

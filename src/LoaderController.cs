@@ -10,16 +10,17 @@ public class LoaderController : BaseMonoBehaviour {
     private Image inner = null;
 
     private float velocity = 0f;
+    private Coroutine loaderRoutine;
 
     /// <summary>
     /// Each enable restarts the fill from zero.
     /// </summary>
     void OnEnable() {
-        StartCoroutine(LoaderRoutine());
+        loaderRoutine = StartCoroutine(LoaderRoutine());
     }
 
     void OnDisable() {
-        StopCoroutine(LoaderRoutine());
+        StopCoroutine(loaderRoutine);
     }
 
     private IEnumerator LoaderRoutine() {

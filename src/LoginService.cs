@@ -28,7 +28,7 @@ public static class LoginService
 		var req = new LoginWithCustomIDRequest 
 		{
 			CreateAccount = true,
-			CustomId = UnityEngine.SystemInfo.deviceUniqueIdentifier,
+			CustomId = string.IsNullOrEmpty(customID) ? UnityEngine.SystemInfo.deviceUniqueIdentifier : customID,
 			InfoRequestParameters = titleData
 		};
 

@@ -82,9 +82,8 @@ public class PopUpController : BaseMonoBehaviour
 
                 yesButton.GetComponentInChildren<Text>().text = popUpData.yesButtonData.text;
 
-                // The no-callback is only taken over when one is already set; Hide clears it, so
-                // after a Hide this branch keeps it null.
-                if (onNoButtonClick != null && popUpData.noButtonData.onClick != null)
+                // The no-callback is taken over only when the pop-up data carries one.
+                if (popUpData.noButtonData != null && popUpData.noButtonData.onClick != null)
                 {
                     onNoButtonClick = popUpData.noButtonData.onClick;
                 }

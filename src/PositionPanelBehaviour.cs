@@ -56,9 +56,11 @@ public class PositionPanelBehaviour : MonoBehaviour
         // Show may run before Awake, so the resting position is captured on demand.
         if (!this.rectTransform) { this.Init(); }
 
-        // When the object was inactive, this fires OnEnable, which starts the default slide before
-        // the switch below starts this one.
+        // When the object was inactive, this fires OnEnable, which starts the default slide; it is
+        // stopped and undone so the switch below starts this one from the resting position.
         gameObject.SetActive(true);
+        this.rectTransform.DOKill();
+        this.rectTransform.anchoredPosition = this.initialPosition;
 
         switch (data.direction)
         {

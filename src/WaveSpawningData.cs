@@ -26,6 +26,6 @@ public class WaveSpawningData : ScriptableObject, IEquatable<WaveSpawningData>
 
     public bool Equals(WaveSpawningData other)
     {
-        return initialHeight >= other.initialHeight;
+        return initialHeight == other.initialHeight;
     }
 }

@@ -20,6 +20,10 @@ public class WobblePanelBehaviour : MonoBehaviour
         // Rewind returns to the start scale and pauses; SetActive(true) must Play again.
         this.sequence.Rewind();
     }
+    void OnDestroy()
+    {
+        this.sequence.Kill();
+    }
 
     public void SetActive(bool isActive)
     {

@@ -45,6 +45,22 @@ public class JobTests : GameTest
         Do("network on", "click yesButton", "wait 3");
         Assert.False(game.player.IsOffline);
         Assert.Contains("yesButton \"CONTINUE\"", Screen());
+
+        var catalogVersion = Config.Instance.catalogVersion;
+        Config.Instance.catalogVersion = "Missing";
+        try
+        {
+            Restart();
+            Do("wait 3");
+            AssertState<MainMenuState>();
+            Assert.True(game.player.IsOffline);
+            Assert.DoesNotContain("storeButton", Screen());
+        }
+        finally
+        {
+            Config.Instance.catalogVersion = catalogVersion;
+        }
+        errors.Clear();
     }
 
     [Fact]
@@ -147,9 +163,19 @@ public class JobTests : GameTest
         Assert.Single(controller.viewController.notificationPanelController.notifications, n => n.content == "WAVE 1 COMPLETE");
         play.height.value = 60;
         Do("wait 0.1");
+        Assert.Equal("WAVE 2 OF 10", Engine.GameObjects.Single(g => g.name == "waveText").GetComponent<Text>().text);
         play.height.value = 33;
         Do("wait 0.1");
         Assert.Single(controller.viewController.notificationPanelController.notifications, n => n.content == "WAVE 1 COMPLETE");
+
+        var strip = controller.viewController.comicStripController;
+        var divisor = (RectTransform)Engine.GameObjects.Single(g => g.name == "divisorPanel").transform;
+        strip.ShowDivisor(DataSystem.Instance.GetWaveSpawningDataByHeight(31), 30);
+        var onTallScreen = divisor.anchoredPosition.y;
+        (UnityEngine.Screen.width, UnityEngine.Screen.height) = (540, 960);
+        strip.ShowDivisor(DataSystem.Instance.GetWaveSpawningDataByHeight(31), 30);
+        (UnityEngine.Screen.width, UnityEngine.Screen.height) = (1080, 1920);
+        Assert.Equal(onTallScreen, divisor.anchoredPosition.y, 1);
     }
 
     [Fact]
@@ -230,8 +256,14 @@ public class JobTests : GameTest
         var shown = Enumerable.Range(0, 90).Select(_ => { Engine.Frame(); return best.activeSelf; }).ToList();
         Assert.Contains(false, shown);
         Assert.Contains(true, shown);
+        while (best.activeSelf) Engine.Frame();
         Do("click mainMenuButton");
         Assert.DoesNotContain(log, line => line.Contains("interstitial"));
+        game.player.data.highScore.value = 10;
+        Do("click playButton", "wait 0.6", "tap", "wait 0.2");
+        ClearAbove(0);
+        LoseToGameOver();
+        Assert.Contains("bestScoreText/text: \"10\"", Screen());
     }
 
     [Fact]

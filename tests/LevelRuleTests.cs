@@ -198,6 +198,7 @@ public class LevelRuleTests : GameTest
         Assert.InRange(cannons[CannonType.Rotation360].body.eulerAngles.z, 2.3f, 2.7f);
         Assert.InRange(cannons[CannonType.XTranslation].transform.position.x, 0.6f, 0.65f);
         Assert.InRange(Mathf.Abs(cannons[CannonType.YTranslation].transform.position.y - 6), 0.6f, 0.65f);
+        Assert.InRange(cannons[CannonType.YTranslation].body.eulerAngles.z, 2.3f, 2.7f);
     }
 
     [Fact]

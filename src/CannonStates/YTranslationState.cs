@@ -60,7 +60,7 @@ namespace CannonStates
             // altogether.
             if (cannon.angles.Length == 0)
             {
-                body.Rotate(new Vector3(0f, 0f, SingletonScriptableObject<Config>.Instance.cannonRotationSpeed));
+                body.Rotate(new Vector3(0f, 0f, SingletonScriptableObject<Config>.Instance.cannonRotationSpeed * Time.deltaTime));
             }
             else
             {
@@ -78,7 +78,7 @@ namespace CannonStates
                 {
                     rotationSign = 1;
                 }
-                body.Rotate(new Vector3(0f, 0f, rotationSign * SingletonScriptableObject<Config>.Instance.cannonRotationSpeed));
+                body.Rotate(new Vector3(0f, 0f, rotationSign * SingletonScriptableObject<Config>.Instance.cannonRotationSpeed * Time.deltaTime));
             }
         }
     }

@@ -103,14 +103,14 @@ namespace GameStates
       WaveSpawningData data = null;
 
       // Above the best height reached this play, the wave for that height is used; otherwise the
-      // wave data for height 0 is used.
+      // wave of the best height reached is used.
       if (index > game.level.play.height.value)
       {
         data = DataSystem.Instance.GetWaveSpawningDataByHeight(index);
       }
       else
       {
-        data = DataSystem.Instance.GetWaveSpawningDataByHeight(0);
+        data = DataSystem.Instance.GetWaveSpawningDataByHeight(game.level.play.height.value);
       }
 
       ShowBrokenWaveDivisor(data);

@@ -46,7 +46,8 @@ namespace GameStates
     public void ToOfflineMode()
     {
       // Offline mode initialises only the level and achievements; ads, IAP, analytics and saving
-      // are skipped.
+      // are skipped, also for a player who logged in before a later step failed.
+      game.player.user.state = UserState.Offline;
       ApplyOfflineSystems();
       gameController.ToMainMenuState();
       comicStripController.Show();
@@ -87,15 +88,19 @@ namespace GameStates
             game.player.user.state = UserState.DeviceID; // LoginService doesn't know the user state
 
             // The catalog is fetched only after login because it is stored on game and
-            // ApplyInitialInventorySystem reads the logged-in player. A catalog failure is only
-            // logged and startup stops there.
+            // ApplyInitialInventorySystem reads the logged-in player. A catalog failure falls back
+            // to offline mode.
             CatalogService.GetCatalog()
               .Then(catalog =>
                 {
                   game.catalog = catalog;
                   ApplyInitialInventorySystem();
                 })
-              .Catch(Debug.LogException);
+              .Catch(ex =>
+                {
+                  Debug.LogException(ex);
+                  ToOfflineMode();
+                });
           })
         .Catch(ex =>
           {

@@ -141,6 +141,7 @@ namespace DG.Tweening
         public static T OnComplete<T>(this T tween, TweenCallback action) where T : Tween { if (tween != null) tween.onComplete = action; return tween; }
         public static T Pause<T>(this T tween) where T : Tween { if (tween != null) tween.isPlaying = false; return tween; }
         public static T Play<T>(this T tween) where T : Tween { if (tween != null) tween.isPlaying = true; return tween; }
+        public static void Kill(this Tween tween) { if (tween != null) tween.killed = true; }
 
         public static void Rewind(this Tween tween)
         {
