@@ -27,7 +27,6 @@ public class ContinueScreenController : BaseMonoBehaviour {
     private Text grawlixText = null;
     
     private Action onShow;
-    private Coroutine timerRoutine;
 
     public override void Init() {
         base.Init();
@@ -38,14 +37,14 @@ public class ContinueScreenController : BaseMonoBehaviour {
     public void Show(Action onShow) {
         base.Show();
         this.onShow = onShow;
-        timerRoutine = StartCoroutine(TimerRoutine());
+        StartCoroutine(TimerRoutine());
         // The grawlix list must hold at least one entry; Range excludes the upper bound.
         grawlixText.text = grawlixes[UnityEngine.Random.Range(0, grawlixes.Count)];
     }
 
     public override void Hide() {
         base.Hide();
-        StopCoroutine(timerRoutine);
+        StopCoroutine(TimerRoutine());
     }
 
     private IEnumerator TimerRoutine() {
