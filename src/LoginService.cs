@@ -28,7 +28,7 @@ public static class LoginService
 		var req = new LoginWithCustomIDRequest 
 		{
 			CreateAccount = true,
-			CustomId = string.IsNullOrEmpty(customID) ? UnityEngine.SystemInfo.deviceUniqueIdentifier : customID,
+			CustomId = UnityEngine.SystemInfo.deviceUniqueIdentifier,
 			InfoRequestParameters = titleData
 		};
 

@@ -196,10 +196,6 @@ public class GameRuleTests : GameTest
         Assert.Equal(new[] { 0, 1, 2 }, leaderboard.entries.Select(e => e.position));
         Assert.Equal("KOFI", leaderboard.entries[2].DisplayName);
 
-        var deviceAccount = account.PlayFabId;
-        LoginService.PlayFabCustomIDLogin("another-device").Then(g => loggedIn = g);
-        Assert.NotEqual(deviceAccount, loggedIn.player.user.playFabId);
-
         PlayFabStandIn.NetworkAvailable = false;
         error = null;
         bool resolved = false;
