@@ -170,10 +170,11 @@ public class JobTests : GameTest
 
         var strip = controller.viewController.comicStripController;
         var divisor = (RectTransform)Engine.GameObjects.Single(g => g.name == "divisorPanel").transform;
-        strip.ShowDivisor(DataSystem.Instance.GetWaveSpawningDataByHeight(31), 30);
+        var secondWave = DataSystem.Instance.GetWaveSpawningDataByHeight(31);
+        strip.ShowDivisor(secondWave, 30);
         var onTallScreen = divisor.anchoredPosition.y;
         (UnityEngine.Screen.width, UnityEngine.Screen.height) = (540, 960);
-        strip.ShowDivisor(DataSystem.Instance.GetWaveSpawningDataByHeight(31), 30);
+        strip.ShowDivisor(secondWave, 30);
         (UnityEngine.Screen.width, UnityEngine.Screen.height) = (1080, 1920);
         Assert.Equal(onTallScreen, divisor.anchoredPosition.y, 1);
     }
