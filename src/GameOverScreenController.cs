@@ -80,7 +80,7 @@ public class GameOverScreenController : BaseMonoBehaviour {
     public void ShowCoinsText(Currency coins) {
         // Resets to zero each time so the count always animates up from nothing.
         coinsText.SetValue(0f);
-        coinsText.Show((float)coins.value);
+        coinsText.Show(coins.value);
         coinsPS.Play();
     }
 
@@ -92,7 +92,7 @@ public class GameOverScreenController : BaseMonoBehaviour {
         // A blink stopped by an earlier hide may have left the text off.
         bestScoreText.gameObject.SetActive(true);
         if(play.score.value >= playerDataHighScore.value) {
-            bestScoreText.Show((float)play.score.value, () => {
+            bestScoreText.Show(play.score.value, () => {
                 // Blinking starts only after the count-up finishes and stops once this screen is
                 // inactive.
                 StartCoroutine(BlinkRoutine());

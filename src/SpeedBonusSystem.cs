@@ -14,7 +14,7 @@ public static class SpeedBonusSystem
     {
         countdown = SingletonScriptableObject<Config>.Instance.speedBonusCountdown;
 
-        if (countdown > 0 && (int)currentCannon.rowType != (int)RowType.Obstacle) { play.scoreSpeedMultiplier++; } 
+        if (countdown > 0 && currentCannon.rowType != RowType.Obstacle) { play.scoreSpeedMultiplier++; } 
         if (play.scoreSpeedMultiplier > SingletonScriptableObject<Config>.Instance.maxSpeedBonusScoreMultiplier) { play.scoreSpeedMultiplier = SingletonScriptableObject<Config>.Instance.maxSpeedBonusScoreMultiplier; } 
     }
 }

@@ -5,7 +5,6 @@ public static class WaveSystem
     public static void Apply(Play play) 
     {
         play.currentWaveIndex = (int)Mathf.Floor(play.height.value / SingletonScriptableObject<Config>.Instance.waveHeight);
-        int currWaveIndex = (int)Mathf.Floor(play.height.value / SingletonScriptableObject<Config>.Instance.waveHeight);
-        play.cameraSpeed =  SingletonScriptableObject<Config>.Instance.cameraSpeed + (currWaveIndex * SingletonScriptableObject<Config>.Instance.cameraSpeedHeightSectionIncrement);
+        play.cameraSpeed =  SingletonScriptableObject<Config>.Instance.cameraSpeed + (play.currentWaveIndex * SingletonScriptableObject<Config>.Instance.cameraSpeedHeightSectionIncrement);
     }
 }
