@@ -181,7 +181,7 @@ namespace CannonStates
             while (gameObject.activeInHierarchy)
             {
                 // Sweeps between angles[0] and 360 minus angles[1], reversing sign at the bounds,
-                // and rotates in 45 degree steps each cannonFixedSecs.
+                // and rotates in cannonFixedRotationAngle degree steps each cannonFixedSecs.
                 if (cannon.sign == 1)
                 {
                     if (body.localRotation.eulerAngles.z >= cannon.angles[0])
@@ -203,7 +203,7 @@ namespace CannonStates
                     }
                 }
 
-                body.rotation = Quaternion.Euler(body.rotation.eulerAngles.x, body.rotation.eulerAngles.y, body.rotation.eulerAngles.z + cannon.sign * 45);
+                body.rotation = Quaternion.Euler(body.rotation.eulerAngles.x, body.rotation.eulerAngles.y, body.rotation.eulerAngles.z + cannon.sign * Config.Instance.cannonFixedRotationAngle);
 
                 yield return new WaitForSeconds(Config.Instance.cannonFixedSecs);
             }

@@ -45,8 +45,7 @@ namespace CannonStates
             {
                 currentDirection = Direction.Up;
             }
-            // Relies on enum order: the member with value 0 moves up, any other moves down.
-            var directionValue = (int)currentDirection == 0 ? 1 : -1;
+            var directionValue = currentDirection == Direction.Up ? 1 : -1;
             transform.Translate(new Vector3(0f, directionValue * SingletonScriptableObject<Config>.Instance.cannonTranslationSpeed * Time.deltaTime, 0f));
         }
 
